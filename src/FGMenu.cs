@@ -217,6 +217,7 @@ public class FGMenu : MonoBehaviour
 		else
 		{
 			currentCtrl = controlId;
+			PlayerPrefs.SetInt("Control", controlId);
 		}
 
 		imageSensor.color = colorGrey;

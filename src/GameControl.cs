@@ -314,6 +314,7 @@ public class GameControl : MonoBehaviour {
             if(IsComplete && rTime < topTime/3 && PlayerPrefs.GetInt(currentLevel+"d") != 2 && PlayerPrefs.GetInt(currentLevel + "d") != 3)
             {
                 EarnStar("star_1");
+                PlayerPrefs.SetInt(currentLevel + "d", 1);
                 MarkLevelCompleted();
                 StateNext = true;
             }
@@ -322,6 +323,7 @@ public class GameControl : MonoBehaviour {
             {
                 EarnStar("star_1");
                 EarnStar("star_2");
+                PlayerPrefs.SetInt(currentLevel + "d", 2);
                 MarkLevelCompleted();
                 StateNext = true;
             }
@@ -330,6 +332,7 @@ public class GameControl : MonoBehaviour {
                 EarnStar("star_1");
                 EarnStar("star_2");
                 EarnStar("star_3");
+                PlayerPrefs.SetInt(currentLevel + "d", 3);
                 MarkLevelCompleted();
                 StateNext = true;
             }
@@ -347,6 +350,11 @@ public class GameControl : MonoBehaviour {
         void MarkLevelCompleted()//level tamamlandiktan sonra
         {
             MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
+            // The next level opens (4) while it is still locked (0).
+            if (PlayerPrefs.GetInt((currentLevel + 1) + "d") == 0)
+            {
+                PlayerPrefs.SetInt((currentLevel + 1) + "d", 4);
+            }
         }
     
             

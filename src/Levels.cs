@@ -138,10 +138,10 @@ public class Levels : MonoBehaviour
 			{	
 				if (GUI.Button(position[i], (i + 1) + "", gs1Star))
 				{    
-					// Pass the chosen level through the static before loading scene 2, so the
-					// loaded scene can read it.
+					// Pass the chosen level through the static before loading its scene, build
+					// index i + 1, so the loaded scene can read it.
 					GameControl.currentLevel =  i + 1;				
-					Application.LoadLevel (2);
+					Application.LoadLevel (i + 1);
 				}
 			}
 
@@ -150,7 +150,7 @@ public class Levels : MonoBehaviour
 				if (GUI.Button(position[i], (i + 1) + "", gs2Star))
 				{   
 					GameControl.currentLevel =  i + 1;					
-					Application.LoadLevel (2);
+					Application.LoadLevel (i + 1);
 				}
 			}
 
@@ -159,7 +159,7 @@ public class Levels : MonoBehaviour
 				if (GUI.Button(position[i], (i + 1) + "", gs3Star))
 				{    
 					GameControl.currentLevel =  i + 1;				
-					Application.LoadLevel (2);
+					Application.LoadLevel (i + 1);
 				}
 			}
 
@@ -168,7 +168,7 @@ public class Levels : MonoBehaviour
 				if (GUI.Button(position[i], (i + 1) + "", gsOpen))
 				{    
 					GameControl.currentLevel =  i + 1;				
-					Application.LoadLevel (2);
+					Application.LoadLevel (i + 1);
 				}
 			}
 		}
