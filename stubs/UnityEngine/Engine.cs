@@ -24,7 +24,7 @@ namespace UnityEngine
             {
                 if (!(c is Transform))
                 {
-                    copy.Attach((Component)c.Copy());
+                    copy.Attach(c.Copy());
                 }
             }
             return copy;
@@ -125,9 +125,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        internal object Copy()
+        internal Component Copy()
         {
-            return MemberwiseClone();
+            return (Component)MemberwiseClone();
         }
     }
 
