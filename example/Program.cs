@@ -71,6 +71,7 @@ public static class Host
                 return "";
             case "key":
                 PlayerLoop.keys.Add(Enum.Parse<KeyCode>(a[1]));
+                PlayerLoop.keysDown.Add(Enum.Parse<KeyCode>(a[1]));
                 return "";
             case "frame":
                 string output = "";
@@ -79,6 +80,7 @@ public static class Host
                     PlayerLoop.Frame(a.Length > 2 ? float.Parse(a[2]) : 0.02f);
                     output += Flush();
                 }
+                PlayerLoop.keys.Clear();
                 return output;
             case "set":
                 Component component = Named(a[1]).GetComponents<Component>().First(c => c.GetType().Name == a[2]);

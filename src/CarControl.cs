@@ -155,7 +155,10 @@ public class CarControl : MonoBehaviour {
               {
                   if ((t.position.x > Screen.width - 20 - pGasWidth - pBrakeWidth) && (t.position.x < Screen.width - 10 - pGasWidth))
                   {
-                      brake = 1;
+                      if ((t.position.y > 10) && (t.position.y < 10 + pBrakeHeight))
+                      {
+                          brake = 1;
+                      }
                   }
               }
               if (t.phase == TouchPhase.Ended)

@@ -8,7 +8,6 @@ public class FGPlayerCar : MonoBehaviour
 	public GameObject brakeLights;
 	public Material crashedObjectMaterial;
 	public Material[] originalMaterials;
-	private bool originalMaterialCached;
 	public GameObject[] areaFinishBorders = new GameObject[4];
 	private GameObject finish_area;
 	private bool controlState;
@@ -61,14 +60,10 @@ public class FGPlayerCar : MonoBehaviour
 
 	IEnumerator CrashedObjectAnimation(GameObject crashedObject)
 	{
-		// The cache is filled once, from the first object hit. Later flashes restore that same
-		// array.
-		if(!originalMaterialCached){
-			originalMaterials = new Material[crashedObject.GetComponent<Renderer>().materials.Length];
-			for (int k = 0; k < crashedObject.GetComponent<Renderer>().materials.Length; k++) {
-    			originalMaterials[k] = crashedObject.GetComponent<Renderer>().materials[k];
-        	}
-			originalMaterialCached = true;
+		// Each hit caches its own object's materials, so each flash restores that object's.
+		Material[] originalMaterials = new Material[crashedObject.GetComponent<Renderer>().materials.Length];
+		for (int k = 0; k < crashedObject.GetComponent<Renderer>().materials.Length; k++) {
+			originalMaterials[k] = crashedObject.GetComponent<Renderer>().materials[k];
 		}
 
 		// The flash repeats every 0.3 s for as long as the object exists. Once it is destroyed,
@@ -102,16 +97,14 @@ public class FGPlayerCar : MonoBehaviour
 	void OnTriggerStay(Collider collider)
 	{
 		if(collider.gameObject.name == "Area_Finish" && controlState){
-			// Yaw is folded into 0–90 so either heading along the bay counts. 170 becomes 10, and
-			// 350 becomes 170 and then 10.
+			// Yaws are folded into 0–180 and their difference into 0–90, so either heading along
+			// the bay counts. A car at 350 against a bay at 0 is 170 off, and so 10.
 			float currentAngle = Mathf.Abs(transform.rotation.eulerAngles.y) % 180;
-			if(currentAngle>90f)
-				currentAngle = 180f - currentAngle;
 			float destAngle = Mathf.Abs(finish_area.transform.rotation.eulerAngles.y) % 180;
-			if(destAngle>90f)
-				destAngle = 180f - destAngle;
 
 			float angleDif = Mathf.Abs(currentAngle - destAngle);
+			if(angleDif>90f)
+				angleDif = 180f - angleDif;
 			float poxDif = Mathf.Abs(transform.position.x - finish_area.transform.position.x);
 			float pozDif = Mathf.Abs(transform.position.z - finish_area.transform.position.z);
 			// To park, the car must be within 15°, within 1 unit on x and on z, and slower than 1.

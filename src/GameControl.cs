@@ -178,8 +178,8 @@ public class GameControl : MonoBehaviour {
 		if(proxX < proxDegree && proxY < proxDegree)
         {
 			// Completion also requires at least 4 whole seconds to have elapsed since the round
-			// began.
-			if(Mathf.Abs(car.rigidbody.velocity.magnitude) < 1 && topTime - rTime > 3)
+			// began, and a round not already ended by a crash or the time running out.
+			if(Mathf.Abs(car.rigidbody.velocity.magnitude) < 1 && topTime - rTime > 3 && !EndGameState)
             {
 				IsComplete = true;
                 EndGameState = true;

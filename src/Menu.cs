@@ -69,9 +69,10 @@ public class Menu : MonoBehaviour {
     	
     void Update ()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {    
-			// On the start screen, Escape quits the app instead of going back.
+			// On the start screen, a new press of Escape quits the app instead of going back; one
+			// still held from the scene that loaded this one does not.
 			Application.Quit(); 
         }
     }

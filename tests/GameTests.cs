@@ -167,7 +167,7 @@ public class GameTests
         Run("scene 1", "frame", "frame");
         Assert.Equal(35, Get<WheelCollider>("WheelRL").brakeTorque);
         Assert.Equal(0.45f, Get<AudioSource>("Car").pitch, 3);
-        Run("touch 650 400 Began", "set Car Rigidbody velocity 10,0,0", "frame");
+        Run("touch 650 40 Began", "set Car Rigidbody velocity 10,0,0", "frame");
         Assert.Equal(100, Get<WheelCollider>("WheelRL").brakeTorque);
         Assert.Equal(8, Get<Light>("Lamb2").intensity);
         Assert.Equal(0.87f, Get<AudioSource>("Car").pitch, 3);
@@ -239,6 +239,9 @@ public class GameTests
         Run("frame 1 1");
         Assert.True(GameControl.EndGameState);
         Assert.True(Drew("\"0\" gsTime") && Drew("\"Try again\""));
+        // Parking after the time ran out still fails.
+        Run("set Car Transform position 10,0,22", "frame");
+        Assert.False(GameControl.IsComplete);
     }
 
     [Fact]
@@ -264,7 +267,10 @@ public class GameTests
         Assert.EndsWith("scene 0 Menu\n", Run("frame", "send Car OnCollisionEnter Barriar", "frame", "click 280 382", "frame"));
         FinishLevelOne(5.5f);
         Assert.Equal("scene 2 Level 2\n", Run("click 529 382", "frame"));
-        Assert.EndsWith("scene 0 Menu\n", Run("frame", "key Escape", "frame"));
+        // Escape held for a few frames goes back to the start screen, which stays open.
+        string back = Run("frame", "key Escape", "frame 5");
+        Assert.EndsWith("scene 0 Menu\n", back);
+        Assert.DoesNotContain("quit", back);
     }
 
     [Fact]
@@ -299,6 +305,9 @@ public class GameTests
         Run("set Car Transform rotation 0,0,0", "set Car Transform position 13.1,0,24", "frame 15", "send Car OnTriggerStay Area_Finish");
         Assert.False(StaticVariables.parked);
         Run("set Car Transform position 12,0,24", "set Car Rigidbody velocity 1,0,0", "frame 15", "send Car OnTriggerStay Area_Finish");
+        Assert.False(StaticVariables.parked);
+        // A car at 150 is 60 off a bay turned 30.
+        Run("set Car Rigidbody velocity 0,0,0", "set Area_Finish Transform rotation 0,30,0", "set Car Transform rotation 0,150,0", "frame 15", "send Car OnTriggerStay Area_Finish");
         Assert.False(StaticVariables.parked);
     }
 }

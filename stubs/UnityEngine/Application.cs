@@ -45,6 +45,8 @@ namespace UnityEngine
         public static Touch[] touches = new Touch[0];
 
         public static bool GetKey(KeyCode key) => PlayerLoop.keys.Contains(key);
+
+        public static bool GetKeyDown(KeyCode key) => PlayerLoop.keysDown.Contains(key);
     }
 
     public struct Touch

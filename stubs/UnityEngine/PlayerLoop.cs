@@ -12,9 +12,10 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         // What the last frame drew, and lines (URLs, a quit, ads) for the host to print.
         public static readonly List<string> drawn = new List<string>(), printed = new List<string>();
-        // The frame's click in GUI coordinates and its keys; both are cleared after the frame.
+        // The frame's click in GUI coordinates, cleared after the frame; the keys held, and those
+        // that went down this frame, cleared after it.
         public static Vector2? click;
-        public static readonly List<KeyCode> keys = new List<KeyCode>();
+        public static readonly List<KeyCode> keys = new List<KeyCode>(), keysDown = new List<KeyCode>();
         // A build index or a scene name, asked for during the frame.
         public static object sceneToLoad;
 
@@ -50,7 +51,7 @@ namespace UnityEngine
             GUI.matrix = Matrix4x4.identity;
             behaviours.ForEach(b => Call(b, "OnGUI"));
             click = null;
-            keys.Clear();
+            keysDown.Clear();
             // A finger that began this frame is held from the next.
             for (int i = 0; i < Input.touches.Length; i++)
             {
