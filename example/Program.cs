@@ -70,8 +70,9 @@ public static class Host
                 PlayerLoop.click = new Vector2(float.Parse(a[1]), float.Parse(a[2]));
                 return "";
             case "key":
-                PlayerLoop.keys.Add(Enum.Parse<KeyCode>(a[1]));
-                PlayerLoop.keysDown.Add(Enum.Parse<KeyCode>(a[1]));
+                KeyCode key = Enum.Parse<KeyCode>(a[1]);
+                PlayerLoop.keys.Add(key);
+                PlayerLoop.keysDown.Add(key);
                 return "";
             case "frame":
                 string output = "";

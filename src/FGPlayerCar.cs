@@ -7,7 +7,6 @@ public class FGPlayerCar : MonoBehaviour
 	RCC_CarControllerV3 carController;
 	public GameObject brakeLights;
 	public Material crashedObjectMaterial;
-	public Material[] originalMaterials;
 	public GameObject[] areaFinishBorders = new GameObject[4];
 	private GameObject finish_area;
 	private bool controlState;

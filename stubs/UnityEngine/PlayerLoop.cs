@@ -12,8 +12,8 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         // What the last frame drew, and lines (URLs, a quit, ads) for the host to print.
         public static readonly List<string> drawn = new List<string>(), printed = new List<string>();
-        // The frame's click in GUI coordinates, cleared after the frame; the keys held, and those
-        // that went down this frame, cleared after it.
+        // The frame's click in GUI coordinates and the keys that went down in it, both cleared
+        // after the frame; the keys held, which the host clears after its frame command.
         public static Vector2? click;
         public static readonly List<KeyCode> keys = new List<KeyCode>(), keysDown = new List<KeyCode>();
         // A build index or a scene name, asked for during the frame.
