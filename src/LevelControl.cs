@@ -16,84 +16,84 @@ public class LevelControl : MonoBehaviour {
         // There are six sections split on '-': barriers, item1, item2, item3, car start and
         // parking spot. A minus sign inside a number would split a section, so coordinates cannot
         // be negative.
-        string[] ss = l.Split('-');
+        string[] sections = l.Split('-');
 	
 	    // Each object section is "xs:zs:rotations", with parallel comma lists. "1,4:2,6:0,90"
 	    // places objects at x 1, z 2 turned 0 degrees and at x 4, z 6 turned 90 degrees.
-	    string[] sbx = ss[0].Split(':');
+	    string[] barriers = sections[0].Split(':');
 	   
-	    string[] sbxX = sbx[0].Split(',');
-	    string[] sbxY = sbx[1].Split(',');
-	    string[] sbxRot = sbx[2].Split(',');
+	    string[] barrierX = barriers[0].Split(',');
+	    string[] barrierY = barriers[1].Split(',');
+	    string[] barrierRot = barriers[2].Split(',');
 	   
 	   
 	   // Empty entries are not skipped here, so the barrier section needs at least one object.
-	   for(int i = 0; i<sbxX.Length; i++)
+	   for(int i = 0; i<barrierX.Length; i++)
         {
 		
-        GameObject g = Instantiate(barriar,new Vector3(float.Parse(sbxX[i]),0,float.Parse(sbxY[i])),Quaternion.Euler(0,float.Parse(sbxRot[i]),0)) as GameObject;
+        GameObject g = Instantiate(barriar,new Vector3(float.Parse(barrierX[i]),0,float.Parse(barrierY[i])),Quaternion.Euler(0,float.Parse(barrierRot[i]),0)) as GameObject;
         g.name = "Barriar";
         }
 		
-	   string[] psb = ss[1].Split(':');
+	   string[] items1 = sections[1].Split(':');
 	    
-	   string[] psbX = psb[0].Split(',');
-	   string[] psbY = psb[1].Split(',');
-	   string[] psbRot = psb[2].Split(',');
+	   string[] item1X = items1[0].Split(',');
+	   string[] item1Y = items1[1].Split(',');
+	   string[] item1Rot = items1[2].Split(',');
 	   
 	     
-	   for(int i = 0; i < psbX.Length; i++)
+	   for(int i = 0; i < item1X.Length; i++)
         {
-		  if(!psbX[i].Equals (string.Empty))
+		  if(!item1X[i].Equals (string.Empty))
           {
 			 // item1 and item3 keep their prefab names, so hitting them does not end the round.
-			 GameObject go = Instantiate(item1,new Vector3(float.Parse(psbX[i]),item1.transform.position.y,float.Parse(psbY[i])),Quaternion.Euler(0,float.Parse(psbRot[i]),0)) as GameObject;
+			 Instantiate(item1,new Vector3(float.Parse(item1X[i]),item1.transform.position.y,float.Parse(item1Y[i])),Quaternion.Euler(0,float.Parse(item1Rot[i]),0));
 		  }
 		}
 	   	
 	   	
-	   string[] ysb = ss[2].Split(':');
+	   string[] items2 = sections[2].Split(':');
 	    
-	   string[] ysbX = ysb[0].Split(',');
-	   string[] ysbY = ysb[1].Split(',');
-	   string[] ysbRot = ysb[2].Split(',');
+	   string[] item2X = items2[0].Split(',');
+	   string[] item2Y = items2[1].Split(',');
+	   string[] item2Rot = items2[2].Split(',');
 	   
 	     
-	   for(int i = 0; i < ysbX.Length; i++)
+	   for(int i = 0; i < item2X.Length; i++)
         {
-		  if(!ysbX[i].Equals (string.Empty))
+		  if(!item2X[i].Equals (string.Empty))
           {
-			 GameObject gs = Instantiate(item2,new Vector3(float.Parse(ysbX[i]),item2.transform.position.y,float.Parse(ysbY[i])),Quaternion.Euler(0,float.Parse(ysbRot[i]),0)) as GameObject;
+			 GameObject gs = Instantiate(item2,new Vector3(float.Parse(item2X[i]),item2.transform.position.y,float.Parse(item2Y[i])),Quaternion.Euler(0,float.Parse(item2Rot[i]),0)) as GameObject;
              gs.name = "Barriar";
 		  }
 		}
 	   	
-	   string[] s = ss[3].Split(':');
+	   string[] items3 = sections[3].Split(':');
 	    
-	   string[] xX = s[0].Split(',');
-	   string[] xY = s[1].Split(',');
-	   string[] xRot = s[2].Split(',');
+	   string[] item3X = items3[0].Split(',');
+	   string[] item3Y = items3[1].Split(',');
+	   string[] item3Rot = items3[2].Split(',');
 	   
 	     
-	   for(int i = 0; i < xX.Length; i++)
+	   for(int i = 0; i < item3X.Length; i++)
         {
-		  if(!xX[i].Equals (string.Empty))
+		  if(!item3X[i].Equals (string.Empty))
           {
-			 GameObject c = Instantiate(item3,new Vector3(float.Parse(xX[i]),0,float.Parse(xY[i])),Quaternion.Euler(0,float.Parse(xRot[i]),0)) as GameObject;
+			 Instantiate(item3,new Vector3(float.Parse(item3X[i]),0,float.Parse(item3Y[i])),Quaternion.Euler(0,float.Parse(item3Rot[i]),0));
 		  }
 		}
 	   	
 	   
 	    // The start and parking sections each hold single values as "x:z:rotation". The scene's y
 	    // is kept.
-	    string[] st = ss[4].Split(':');
-	    car.transform.position = new Vector3(float.Parse(st[0]),car.transform.position.y,float.Parse(st[1]));
-	    car.transform.rotation = Quaternion.Euler(0,float.Parse(st[2]),0);
+	    string[] start = sections[4].Split(':');
+	    car.transform.position = new Vector3(float.Parse(start[0]),car.transform.position.y,float.Parse(start[1]));
+	    car.transform.rotation = Quaternion.Euler(0,float.Parse(start[2]),0);
 	   
 	  
-	    string[] pm = ss[5].Split(':');
-	    finish.transform.position = new Vector3(float.Parse(pm[0]),finish.transform.position.y,float.Parse(pm[1]));
-	    finish.transform.rotation = Quaternion.Euler(0,float.Parse(pm[2]),0);
+	    string[] spot = sections[5].Split(':');
+	    finish.transform.position = new Vector3(float.Parse(spot[0]),finish.transform.position.y,float.Parse(spot[1]));
+	    finish.transform.rotation = Quaternion.Euler(0,float.Parse(spot[2]),0);
 	   
 	}
 	
