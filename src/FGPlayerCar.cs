@@ -104,10 +104,10 @@ public class FGPlayerCar : MonoBehaviour
 			float angleDif = Mathf.Abs(currentAngle - destAngle);
 			if(angleDif>90f)
 				angleDif = 180f - angleDif;
-			float poxDif = Mathf.Abs(transform.position.x - finish_area.transform.position.x);
-			float pozDif = Mathf.Abs(transform.position.z - finish_area.transform.position.z);
+			float posXDif = Mathf.Abs(transform.position.x - finish_area.transform.position.x);
+			float posZDif = Mathf.Abs(transform.position.z - finish_area.transform.position.z);
 			// To park, the car must be within 15°, within 1 unit on x and on z, and slower than 1.
-			if(angleDif < 15f && poxDif < 1f && pozDif < 1f && carController.speed < 1f){
+			if(angleDif < 15f && posXDif < 1f && posZDif < 1f && carController.speed < 1f){
 				for(int i=0; i<4; i++){
 					areaFinishBorders[i].GetComponent<MeshRenderer>().materials[0].color = colorGreen;
 				}
