@@ -75,7 +75,7 @@ public class FGMenu : MonoBehaviour
 				int currentLevel = PlayerPrefs.GetInt("currentLevel" + wId, 0);
 				// Saved levels are zero-based and keyed by array position. A saved 4 with 30
 				// levels shows "LEVEL 5/30" and a slider value of 5/30.
-				w.progressSlider.value = (float)(currentLevel + 1) / (float)w.levelCount;
+				w.progressSlider.value = (float)(currentLevel + 1) / w.levelCount;
 				w.levelText.text = "LEVEL " + (currentLevel + 1) + "/" + w.levelCount;
 			}else{
 				w.lockedIcon.SetActive(true);
